@@ -1,0 +1,7 @@
+namespace ShadowPlay.Util
+{
+    public enum EventType
+    {
+        LanguageChange
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace ShadowPlay
+{
+    public class GameManager : MonoBehaviour
+    {
+        public int pauseCnt;
+    }
+}

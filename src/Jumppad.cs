@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ShadowPlay
+{
+    public class Jumppad : MonoBehaviour
+    {
+    }
+}
