@@ -147,13 +147,13 @@ namespace ShadowPlay.Util
             {
                 // Only a preset whose id matches the id of the one just before it is renumbered,
                 // so a duplicate that is not next to its twin is left alone. Example: ids 0,1,1
-                // become 0,1,2 when the maximum is 1.
+                // become 2,1,3 when the maximum is 1.
                 if (colors[i].id == prevId)
                 {
                     var temp = colors[i];
-                    // Every renumbered preset gets the same value, maximum plus one, and lastId is
-                    // not raised. Example: ids 3,3,3 become 3,4,4.
-                    temp.id = lastId + 1;
+                    // Each renumbered preset gets the next id after the last one given, and lastId
+                    // is raised with it. Example: ids 0,0,0,5 become 6,0,7,5.
+                    temp.id = ++lastId;
                     colors[i] = temp;
                 }
                 prevId = colors[i].id;
