@@ -34,9 +34,9 @@ namespace ShadowPlay.Util
             }
             else
             {
-                // Example: 6 calls in a 0.05 second window give 6 / 0.05 = 120. The divisor is
-                // refreshTime, not the measured timeCount.
-                lastFrame = frameCount / refreshTime;
+                // The divisor is the measured timeCount. Example: 3 calls of 0.02 seconds give
+                // 3 / 0.06 = 50.
+                lastFrame = frameCount / timeCount;
                 timeCount = 0f;
                 frameCount = 0;
             }

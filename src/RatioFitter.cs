@@ -11,14 +11,14 @@ namespace ShadowPlay.Util
         {
             AspectRatioFitter fitter = GetComponent<AspectRatioFitter>();
 
-            // The screen is wider than the board, so the board is sized by the other axis to fit.
+            // The screen is wider than the board, so the height is the base and sets the width.
             if (fitter.aspectRatio < Camera.main.aspect) //세로가 기준이 됨
             {
-                fitter.aspectMode = AspectRatioFitter.AspectMode.WidthControlsHeight;
+                fitter.aspectMode = AspectRatioFitter.AspectMode.HeightControlsWidth;
             }
             else    //가로가 기준
             {
-                fitter.aspectMode = AspectRatioFitter.AspectMode.HeightControlsWidth;
+                fitter.aspectMode = AspectRatioFitter.AspectMode.WidthControlsHeight;
             }
         }
     }
