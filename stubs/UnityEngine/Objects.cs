@@ -51,7 +51,7 @@ namespace UnityEngine
 
         public string tag = "Untagged";
         public Transform transform;
-        public bool activeSelf { get; private set; } = true;
+        private bool active = true;
         private List<Component> components = new List<Component>();
 
         public GameObject (string name = "New Game Object")
@@ -118,7 +118,7 @@ namespace UnityEngine
 
         public void SetActive (bool value)
         {
-            activeSelf = value;
+            active = value;
             Wake();
         }
 
@@ -136,7 +136,7 @@ namespace UnityEngine
         /// <summary>Awake runs once for each MonoBehaviour, the first time its object is active.</summary>
         private void Wake ()
         {
-            if (!activeSelf)
+            if (!active)
             {
                 return;
             }
@@ -280,10 +280,7 @@ namespace UnityEngine
 
         public Camera ()
         {
-            lock (cameras)
-            {
-                cameras.Add(this);
-            }
+            cameras.Add(this);
         }
 
         /// <summary>The first camera whose object is tagged "MainCamera".</summary>
@@ -291,10 +288,7 @@ namespace UnityEngine
         {
             get
             {
-                lock (cameras)
-                {
-                    return cameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
-                }
+                return cameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
             }
         }
     }
