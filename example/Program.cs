@@ -51,16 +51,14 @@ Console.WriteLine($"Text in {LanguageManager.Lang}: {text.text}");
 LanguageManager.Lang = Language.english;
 Console.WriteLine($"Text in {LanguageManager.Lang}: {text.text}");
 
+Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
 foreach (var preset in ColorSaver.colors)
 {
     Console.WriteLine($"Preset {preset.id} {preset.name}: ({preset.color.r}, {preset.color.g}, {preset.color.b}, {preset.color.a}) at {ColorSaver.GetColorPosition(preset.id)}");
 }
-string folder = Directory.CreateTempSubdirectory().FullName;
-Directory.CreateDirectory(Path.Combine(folder, "Color"));
-Directory.SetCurrentDirectory(folder);
 ColorSaver.AdjustId();
 ColorSaver.Save();
-Console.WriteLine($"Saved {string.Join(", ", Directory.GetFiles(Path.Combine(folder, "Color")))}");
+Console.WriteLine($"Saved {string.Join(", ", Directory.GetFiles(Path.Combine(Application.persistentDataPath, "Color")))}, read back: {ColorSaver.Load().Count} presets");
 
 GameObject platform = GameObject.Instantiate(ResourcesCacher.GetResource(PrefabType.BasicPlatform), null);
 platform.transform.position = new Vector3(2f, 3f, 5f);

@@ -99,15 +99,16 @@ namespace ShadowPlay.Util
         public static void Save ()
         {
             XmlSerializer idSerializer = new XmlSerializer(typeof(int));
-            // Save writes relative file paths, while Load reads through Resources, so a saved file
-            // is read back only if it ends up as that Resources asset.
-            StreamWriter liFilestream = new StreamWriter(new FileStream(LASTID_FILENAME, FileMode.Create), System.Text.Encoding.UTF8);
+            // Save writes under persistentDataPath, the folder the game may write to, and Load reads
+            // the presets back from there first.
+            Directory.CreateDirectory(Application.persistentDataPath + "/Color");
+            StreamWriter liFilestream = new StreamWriter(new FileStream(Application.persistentDataPath + "/" + LASTID_FILENAME, FileMode.Create), System.Text.Encoding.UTF8);
             
             idSerializer.Serialize(liFilestream, lastId);
             liFilestream.Close();
 
             XmlSerializer serializer = new XmlSerializer(typeof(List<ColorPreset>));
-            StreamWriter filestream = new StreamWriter(new FileStream(COLOR_FILENAME, FileMode.Create), System.Text.Encoding.UTF8);
+            StreamWriter filestream = new StreamWriter(new FileStream(Application.persistentDataPath + "/" + COLOR_FILENAME, FileMode.Create), System.Text.Encoding.UTF8);
             serializer.Serialize(filestream, colors);
             filestream.Close();
 
@@ -119,9 +120,11 @@ namespace ShadowPlay.Util
         //색상 프리셋 리스트를 불러옴
         public static List<ColorPreset> Load ()
         {
+            // Presets that Save wrote come first, else the ones shipped in Resources.
+            string saved = Application.persistentDataPath + "/" + COLOR_FILENAME;
             //리소스 폴더로부터 읽어 들임
-            string xml = Resources.Load<TextAsset>(COLOR_FILENAME).text;
-            // Throws if the Resources asset is missing or is not valid XML; the static constructor
+            string xml = File.Exists(saved) ? File.ReadAllText(saved) : Resources.Load<TextAsset>(COLOR_FILENAME).text;
+            // Throws if neither file is there or the XML is not valid; the static constructor
             // then fails and the class cannot be used.
             XElement element = XElement.Parse(xml);
             XmlSerializer serializer = new XmlSerializer(typeof(List<ColorPreset>));
@@ -152,11 +155,12 @@ namespace ShadowPlay.Util
                 {
                     var temp = colors[i];
                     // Each renumbered preset gets the next id after the last one given, and lastId
-                    // is raised with it. Example: ids 0,0,0,5 become 6,0,7,5.
+                    // is raised with it; prevId keeps the shared id, so each later twin in a run is
+                    // renumbered too. Example: ids 0,0,0,5 become 6,7,8,5.
                     temp.id = ++lastId;
                     colors[i] = temp;
                 }
-                prevId = colors[i].id;
+                else prevId = colors[i].id;
             }
         }
         private static void RefreshArrays ()

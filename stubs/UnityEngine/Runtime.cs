@@ -57,6 +57,9 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isMobilePlatform => false;
+
+        // The folder the game may write to; whoever plays the engine's part may point it elsewhere.
+        public static string persistentDataPath = AppContext.BaseDirectory;
     }
 
     public enum TextAnchor

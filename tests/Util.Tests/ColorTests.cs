@@ -34,7 +34,7 @@ namespace Util.Tests
 
                 ColorSaver.AdjustId();
 
-                Assert.Equal(new[] { 6, 0, 7, 5 }, ColorSaver.colors.Select(c => c.id));
+                Assert.Equal(new[] { 6, 7, 8, 5 }, ColorSaver.colors.Select(c => c.id));
             }
             finally
             {
@@ -43,32 +43,31 @@ namespace Util.Tests
         }
 
         [Fact]
-        public void SaveWritesThePresetsAndTheLastId ()
+        public void SavedPresetsAreLoadedBack ()
         {
-            string before = Directory.GetCurrentDirectory();
+            List<ColorSaver.ColorPreset> shipped = ColorSaver.colors;
+            string before = Application.persistentDataPath;
             string folder = Directory.CreateTempSubdirectory().FullName;
-            Directory.CreateDirectory(Path.Combine(folder, "Color"));
             try
             {
-                Directory.SetCurrentDirectory(folder);
+                Application.persistentDataPath = folder;
+                ColorSaver.colors = new List<ColorSaver.ColorPreset>(shipped) { new ColorSaver.ColorPreset("Purple", Color.white) { id = 4 } };
                 ColorSaver.AdjustId();
                 ColorSaver.Save();
+
+                using (var lastId = File.OpenRead(Path.Combine(folder, "Color/last_id")))
+                {
+                    Assert.Equal(5, new XmlSerializer(typeof(int)).Deserialize(lastId));
+                }
+                Assert.Equal(ColorSaver.colors, ColorSaver.Load());
+                Assert.Equal(5, ColorSaver.Load().Last().id);
             }
             finally
             {
-                Directory.SetCurrentDirectory(before);
+                ColorSaver.colors = shipped;
+                Application.persistentDataPath = before;
+                Directory.Delete(folder, true);
             }
-
-            using (var lastId = File.OpenRead(Path.Combine(folder, "Color/last_id")))
-            {
-                Assert.Equal(4, new XmlSerializer(typeof(int)).Deserialize(lastId));
-            }
-            using (var presets = File.OpenRead(Path.Combine(folder, "Color/color_presets")))
-            {
-                var saved = (List<ColorSaver.ColorPreset>)new XmlSerializer(typeof(List<ColorSaver.ColorPreset>)).Deserialize(presets);
-                Assert.Equal(ColorSaver.Load(), saved);
-            }
-            Directory.Delete(folder, true);
         }
     }
 }
