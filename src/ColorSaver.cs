@@ -101,14 +101,16 @@ namespace ShadowPlay.Util
             XmlSerializer idSerializer = new XmlSerializer(typeof(int));
             // Save writes under persistentDataPath, the folder the game may write to, and Load reads
             // the presets back from there first.
-            Directory.CreateDirectory(Application.persistentDataPath + "/Color");
-            StreamWriter liFilestream = new StreamWriter(new FileStream(Application.persistentDataPath + "/" + LASTID_FILENAME, FileMode.Create), System.Text.Encoding.UTF8);
+            string liPath = Application.persistentDataPath + "/" + LASTID_FILENAME;
+            string path = Application.persistentDataPath + "/" + COLOR_FILENAME;
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(liPath));
+            StreamWriter liFilestream = new StreamWriter(new FileStream(liPath, FileMode.Create), System.Text.Encoding.UTF8);
             
             idSerializer.Serialize(liFilestream, lastId);
             liFilestream.Close();
 
             XmlSerializer serializer = new XmlSerializer(typeof(List<ColorPreset>));
-            StreamWriter filestream = new StreamWriter(new FileStream(Application.persistentDataPath + "/" + COLOR_FILENAME, FileMode.Create), System.Text.Encoding.UTF8);
+            StreamWriter filestream = new StreamWriter(new FileStream(path, FileMode.Create), System.Text.Encoding.UTF8);
             serializer.Serialize(filestream, colors);
             filestream.Close();
 

@@ -59,8 +59,9 @@ namespace Util.Tests
                 {
                     Assert.Equal(5, new XmlSerializer(typeof(int)).Deserialize(lastId));
                 }
-                Assert.Equal(ColorSaver.colors, ColorSaver.Load());
-                Assert.Equal(5, ColorSaver.Load().Last().id);
+                List<ColorSaver.ColorPreset> loaded = ColorSaver.Load();
+                Assert.Equal(ColorSaver.colors, loaded);
+                Assert.Equal(5, loaded.Last().id);
             }
             finally
             {
