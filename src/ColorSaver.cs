@@ -130,9 +130,7 @@ namespace ShadowPlay.Util
             // then fails and the class cannot be used.
             XElement element = XElement.Parse(xml);
             XmlSerializer serializer = new XmlSerializer(typeof(List<ColorPreset>));
-            System.Object o = serializer.Deserialize(element.CreateReader());
-            var list = (List<ColorPreset>)o;
-            return list;
+            return (List<ColorPreset>)serializer.Deserialize(element.CreateReader());
         }
 
         //lastID돌려놓기
